@@ -1,0 +1,57 @@
+using DevLib.Observer;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class EventSwing : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+{
+    public static EventSwing instance;
+
+    public Image hideButton;
+    private Button BTSwing;
+    Vector3 temp;
+    public void Awake()
+    {
+        instance = this;
+    }
+
+    void Start()
+    {
+        hideButton.gameObject.SetActive(false);
+        // The rest scale is captured once here. Release always restores it, overwriting any later
+        // change to the scale.
+        temp = gameObject.transform.localScale;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Space or the Jump input both count as a press. The held scale is 90% in x and y, so 1
+        // becomes 0.9, with z unchanged.
+        if (Input.GetKeyDown(KeyCode.Space) || Input.GetButtonDown("Jump"))
+        {
+            this.PostEvent(EventID.BtSwingEnter, gameObject);
+            hideButton.gameObject.SetActive(true);
+            gameObject.transform.localScale = new Vector3(temp.x * 0.9f, temp.y * 0.9f, temp.z);
+        }
+        if (Input.GetKeyUp(KeyCode.Space) || Input.GetButtonUp("Jump"))
+        {
+            this.PostEvent(EventID.BtSwingExit, gameObject);
+            hideButton.gameObject.SetActive(false);
+            gameObject.transform.localScale = temp;
+        }
+    }
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        this.PostEvent(EventID.BtSwingEnter, gameObject);
+        hideButton.gameObject.SetActive(true);
+        gameObject.transform.localScale = new Vector3(temp.x * 0.9f, temp.y * 0.9f, temp.z);
+    }
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        this.PostEvent(EventID.BtSwingExit, gameObject);
+        hideButton.gameObject.SetActive(false);
+        gameObject.transform.localScale = temp;
+    }
+}
