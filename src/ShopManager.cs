@@ -580,6 +580,7 @@ public class ShopManager : MonoBehaviour
     {
         int temp = PlayerPrefs.GetInt("HeroType");
         PlayerPrefs.SetInt("HeroTypeNow", temp);
+        PlayerPrefs.SetInt("GameMode", 1);
         if (PlayerPrefs.GetInt("TrialHero") == 1)
         {
 

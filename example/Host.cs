@@ -1,0 +1,215 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does Unity's part: loads scene 0, runs frames until the menu is up, then reads commands, one a
+/// line, until quit or the end of input. Each command that runs game code is followed by a frame.
+/// </summary>
+public class Host
+{
+    public static void Main()
+    {
+        Scenes.Register();
+        Host host = new Host();
+        host.Boot();
+        string line;
+        while (!Application.quitting && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            host.Do(line);
+        }
+    }
+
+    public void Boot()
+    {
+        SceneManager.LoadScene(0);
+        for (int n = 0; n < 600 && SceneManager.GetActiveScene().buildIndex != 1; n++)
+        {
+            Engine.Frame();
+        }
+        Engine.Frame();
+    }
+
+    /// <summary>An active object of that name, else an inactive one.</summary>
+    public static GameObject Find(string name)
+    {
+        GameObject[] all = Engine.Objects.Where(g => g.name == name).ToArray();
+        return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault();
+    }
+
+    public void Do(string line)
+    {
+        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
+        {
+            return;
+        }
+        try
+        {
+            Run(w);
+        }
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+        {
+            Console.WriteLine("bad arguments: " + line);
+        }
+    }
+
+    void Run(string[] w)
+    {
+        if (w[0] == "frames" || w[0] == "load" || w[0] == "key" || w[0] == "ads" || w[0] == "prefs")
+        {
+            Global(w);
+            return;
+        }
+        GameObject go = Find(w[1]);
+        GameObject other = w.Length > 2 ? Find(w[2]) : null;
+        if (go == null || (w[0] != "click" && w.Length > 2 && other == null && w[0] != "move"))
+        {
+            Console.WriteLine("no object named " + (go == null ? w[1] : w[2]));
+            return;
+        }
+        if (w[0] != "show" && w[0] != "move" && !go.activeInHierarchy)
+        {
+            Console.WriteLine(go.name + " is not active");
+            return;
+        }
+        switch (w[0])
+        {
+            case "show":
+                Show(go);
+                return;
+            case "click":
+                Click(go, w);
+                break;
+            case "press":
+                foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>())
+                {
+                    h.OnPointerDown(new PointerEventData());
+                }
+                break;
+            case "release":
+                foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>())
+                {
+                    h.OnPointerUp(new PointerEventData());
+                }
+                break;
+            case "touch":
+                Engine.Collide("OnCollisionEnter2D", go, other, float.Parse(w[3]));
+                break;
+            case "leave":
+                Engine.Collide("OnCollisionExit2D", go, other, 0);
+                break;
+            case "enter":
+                Engine.Trigger("OnTriggerEnter2D", go, other);
+                break;
+            case "exit":
+                Engine.Trigger("OnTriggerExit2D", go, other);
+                break;
+            case "move":
+                go.transform.position = new Vector3(float.Parse(w[2]), float.Parse(w[3]));
+                break;
+            default:
+                Console.WriteLine("unknown command: " + w[0]);
+                return;
+        }
+        Engine.Frame();
+    }
+
+    void Global(string[] w)
+    {
+        switch (w[0])
+        {
+            case "frames":
+                Engine.Frames(int.Parse(w[1]));
+                break;
+            case "load":
+                int index = int.Parse(w[1]);
+                // A level at GameMode 0 never lets its fan's sound loop wait (Fan.Sound).
+                if (index >= 6 && index != 69 && PlayerPrefs.GetInt("GameMode") == 0)
+                {
+                    Console.WriteLine("a level needs a GameMode: Continue, a trial or Endless sets one");
+                    return;
+                }
+                SceneManager.LoadScene(index);
+                Engine.Frames(2);
+                break;
+            case "key":
+                Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true), w[2] == "down");
+                Engine.Frame();
+                break;
+            case "prefs":
+                foreach (string key in PlayerPrefs.Keys)
+                {
+                    Console.WriteLine(key + " = " + PlayerPrefs.Show(key));
+                }
+                break;
+            case "ads":
+                Ads(w[1]);
+                break;
+        }
+    }
+
+    /// <summary>What the ad stand-ins answer from now on.</summary>
+    public static void Ads(string answer)
+    {
+        Advertisement.ready = answer != "none";
+        Advertisement.answer = answer == "skipped" ? ShowResult.Skipped : answer == "failed" ? ShowResult.Failed : ShowResult.Finished;
+        GoogleMobileAds.Api.MobileAds.loadsFail = answer == "none";
+        GoogleMobileAds.Api.MobileAds.rewarded = answer == "finished";
+    }
+
+    static void Click(GameObject go, string[] w)
+    {
+        if (w.Length > 2)
+        {
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                MethodInfo m = c.GetType().GetMethod(w[2], BindingFlags.Instance | BindingFlags.Public);
+                if (m != null)
+                {
+                    ParameterInfo[] p = m.GetParameters();
+                    m.Invoke(c, p.Length == 0 ? null : new[] { Convert.ChangeType(w[3], p[0].ParameterType) });
+                    return;
+                }
+            }
+            Console.WriteLine(go.name + " has no method " + w[2]);
+            return;
+        }
+        Button button = go.GetComponent<Button>();
+        if (button == null || !button.enabled)
+        {
+            Console.WriteLine(go.name + (button == null ? " is not a button" : " does not answer"));
+            return;
+        }
+        button.onClick.Invoke();
+    }
+
+    static void Show(GameObject go)
+    {
+        Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position + " tag " + go.tag + " layer " + go.layer);
+        foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))
+        {
+            var fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Select(f => f.Name + "=" + Format(f.GetValue(c)));
+            Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", fields));
+        }
+    }
+
+    static string Format(object value)
+    {
+        if (value is UnityEngine.Object o)
+        {
+            return o == null ? "null" : o.name;
+        }
+        if (value is ICollection list && !(value is string))
+        {
+            return "[" + list.Count + "]";
+        }
+        return value == null ? "null" : value.ToString();
+    }
+}
