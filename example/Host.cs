@@ -10,7 +10,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Does Unity's part: loads scene 0, runs frames until the menu is up, then reads commands, one a
-/// line, until quit or the end of input. Each command that runs game code is followed by a frame.
+/// line, until quit or the end of input. Each command that runs game code is followed by a frame,
+/// and by one more when that frame loaded a scene.
 /// </summary>
 public class Host
 {
@@ -118,7 +119,18 @@ public class Host
                 Console.WriteLine("unknown command: " + w[0]);
                 return;
         }
+        Step();
+    }
+
+    /// <summary>One frame, and one more when it loaded a scene, so that the scene has started.</summary>
+    static void Step()
+    {
+        int loads = Engine.sceneLoads;
         Engine.Frame();
+        if (Engine.sceneLoads != loads)
+        {
+            Engine.Frame();
+        }
     }
 
     void Global(string[] w)
@@ -137,11 +149,11 @@ public class Host
                     return;
                 }
                 SceneManager.LoadScene(index);
-                Engine.Frames(2);
+                Step();
                 break;
             case "key":
                 Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true), w[2] == "down");
-                Engine.Frame();
+                Step();
                 break;
             case "prefs":
                 foreach (string key in PlayerPrefs.Keys)
