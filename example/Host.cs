@@ -68,6 +68,11 @@ public class Host
             Global(w);
             return;
         }
+        if (Array.IndexOf(new[] { "show", "click", "press", "release", "touch", "leave", "enter", "exit", "move" }, w[0]) < 0)
+        {
+            Console.WriteLine("unknown command: " + w[0]);
+            return;
+        }
         GameObject go = Find(w[1]);
         GameObject other = w.Length > 2 ? Find(w[2]) : null;
         if (go == null || (w[0] != "click" && w.Length > 2 && other == null && w[0] != "move"))
@@ -112,12 +117,9 @@ public class Host
             case "exit":
                 Engine.Trigger("OnTriggerExit2D", go, other);
                 break;
-            case "move":
+            default:
                 go.transform.position = new Vector3(float.Parse(w[2]), float.Parse(w[3]));
                 break;
-            default:
-                Console.WriteLine("unknown command: " + w[0]);
-                return;
         }
         Step();
     }

@@ -102,6 +102,20 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheLastGiftGivesTheHeroesInTurnThenTheBigBundle()
+    {
+        using Game g = Shop(0, 25);
+        foreach (string hero in new[] { "Hero2", "Hero1", "Hero3" })
+        {
+            g.Do("click gift5", "frames 100");
+            Assert.Equal(1, Game.Pref(hero));
+        }
+        g.Do("click gift5", "frames 100");
+        Assert.Equal(new[] { 1000, 6, 6, 6 }, new[] { Game.Pref("TotalCoin"), Game.Pref("MagnetNum"), Game.Pref("ArmorNum"), Game.Pref("HealthNum") });
+        Assert.Equal("1000 Coins + 5 Magnets + 5 Bloods + 5 Armors", Game.Get<Text>("txtAmount").text);
+    }
+
+    [Fact]
     public void StorePacksAreAnsweredUnpaidAndOnlyAPurchaseThatGoesThroughPays()
     {
         using Game g = Shop(100);

@@ -108,7 +108,7 @@ namespace UnityEngine
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + rng.Next(0, 1000001) / 1000000f * (max - min); }
     }
 
     /// <summary>A frame lasts 1/60 s of unscaled time.</summary>
