@@ -272,24 +272,31 @@ public class GamePlayControl : MonoBehaviour
         }
     }
 
-    public void UseMagnet()
+    /// <summary>
+    /// Takes one of an item while its count is above 0.
+    /// </summary>
+    bool UseItem(string key)
     {
-        int num = PlayerPrefs.GetInt("MagnetNum");
+        int num = PlayerPrefs.GetInt(key);
         if (num > 0)
         {
-            PlayerPrefs.SetInt("MagnetNum", num - 1);
+            PlayerPrefs.SetInt(key, num - 1);
             PlayerPrefs.Save();
+        }
+        return num > 0;
+    }
+    public void UseMagnet()
+    {
+        if (UseItem("MagnetNum"))
+        {
             SoundManager.instance.PlayMagnetUse();
             CollisionStickman.instance.MagnetCoin.SetActive(true);
         }
     }
     public void UseArmor()
     {
-        int num = PlayerPrefs.GetInt("ArmorNum");
-        if (num > 0)
+        if (UseItem("ArmorNum"))
         {
-            PlayerPrefs.SetInt("ArmorNum", num - 1);
-            PlayerPrefs.Save();
             SoundManager.instance.PlayArmor();
             foreach (CollisionStickman part in FindObjectsOfType<CollisionStickman>())
             {
@@ -299,11 +306,8 @@ public class GamePlayControl : MonoBehaviour
     }
     public void UseHealth()
     {
-        int num = PlayerPrefs.GetInt("HealthNum");
-        if (num > 0)
+        if (UseItem("HealthNum"))
         {
-            PlayerPrefs.SetInt("HealthNum", num - 1);
-            PlayerPrefs.Save();
             SoundManager.instance.PlayHealth();
             health = 80;
             EffectManager.instance.PlayEffectAddBlood(StickmanBehavior.instance.body2.transform.position);

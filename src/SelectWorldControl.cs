@@ -19,29 +19,29 @@ public class SelectWorldControl : MonoBehaviour
 
     public void TryW2()
     {
-        if (AdsManager.instance.IsVideoUnityAdsReady())
-        {
-            trialW2 = true;
-            AdsManager.instance.ShowRewardedAd();
-        }
-        else if (AdsManager.instance.IsVideoAdmobReady())
-        {
-            trialW2 = true;
-            AdsManager.instance.ShowRewardBasedVideo();
-        }
+        trialW2 = ShowVideo();
     }
     public void TryW3()
     {
+        trialW3 = ShowVideo();
+    }
+
+    /// <summary>
+    /// Unity Ads when ready, else AdMob; false when neither has a video.
+    /// </summary>
+    bool ShowVideo()
+    {
         if (AdsManager.instance.IsVideoUnityAdsReady())
         {
-            trialW3 = true;
             AdsManager.instance.ShowRewardedAd();
+            return true;
         }
-        else if (AdsManager.instance.IsVideoAdmobReady())
+        if (AdsManager.instance.IsVideoAdmobReady())
         {
-            trialW3 = true;
             AdsManager.instance.ShowRewardBasedVideo();
+            return true;
         }
+        return false;
     }
 
     /// <summary>
