@@ -73,9 +73,10 @@ public class Host
             Console.WriteLine("unknown command: " + w[0]);
             return;
         }
+        bool pair = Array.IndexOf(new[] { "touch", "leave", "enter", "exit" }, w[0]) >= 0;
         GameObject go = Find(w[1]);
-        GameObject other = w.Length > 2 ? Find(w[2]) : null;
-        if (go == null || (w[0] != "click" && w.Length > 2 && other == null && w[0] != "move"))
+        GameObject other = pair ? Find(w[2]) : null;
+        if (go == null || (pair && other == null))
         {
             Console.WriteLine("no object named " + (go == null ? w[1] : w[2]));
             return;
