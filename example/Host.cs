@@ -51,27 +51,38 @@ public class Host
         {
             return;
         }
+        Action game;
         try
         {
-            Run(w);
+            game = Read(w);
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
         {
             Console.WriteLine("bad arguments: " + line);
+            return;
+        }
+        // An exception thrown by the game's code is shown as Unity's console shows it, and the host goes on.
+        try
+        {
+            game?.Invoke();
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e.GetType().FullName + ": " + e.Message);
         }
     }
 
-    void Run(string[] w)
+    /// <summary>Reads the command's own arguments; returns its game part, or null when there is none.</summary>
+    Action Read(string[] w)
     {
         if (w[0] == "frames" || w[0] == "load" || w[0] == "key" || w[0] == "ads" || w[0] == "prefs")
         {
-            Global(w);
-            return;
+            return Global(w);
         }
         if (Array.IndexOf(new[] { "show", "click", "press", "release", "touch", "leave", "enter", "exit", "move" }, w[0]) < 0)
         {
             Console.WriteLine("unknown command: " + w[0]);
-            return;
+            return null;
         }
         bool pair = Array.IndexOf(new[] { "touch", "leave", "enter", "exit" }, w[0]) >= 0;
         GameObject go = Find(w[1]);
@@ -79,50 +90,63 @@ public class Host
         if (go == null || (pair && other == null))
         {
             Console.WriteLine("no object named " + (go == null ? w[1] : w[2]));
-            return;
+            return null;
         }
         if (w[0] != "show" && w[0] != "move" && !go.activeInHierarchy)
         {
             Console.WriteLine(go.name + " is not active");
-            return;
+            return null;
         }
+        Action act;
         switch (w[0])
         {
             case "show":
                 Show(go);
-                return;
+                return null;
             case "click":
-                Click(go, w);
+                act = () => Click(go);
                 break;
             case "press":
-                foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>())
+                act = () =>
                 {
-                    h.OnPointerDown(new PointerEventData());
-                }
+                    foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>())
+                    {
+                        h.OnPointerDown(new PointerEventData());
+                    }
+                };
                 break;
             case "release":
-                foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>())
+                act = () =>
                 {
-                    h.OnPointerUp(new PointerEventData());
-                }
+                    foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>())
+                    {
+                        h.OnPointerUp(new PointerEventData());
+                    }
+                };
                 break;
             case "touch":
-                Engine.Collide("OnCollisionEnter2D", go, other, float.Parse(w[3]));
+                float speed = float.Parse(w[3]);
+                act = () => Engine.Collide("OnCollisionEnter2D", go, other, speed);
                 break;
             case "leave":
-                Engine.Collide("OnCollisionExit2D", go, other, 0);
+                act = () => Engine.Collide("OnCollisionExit2D", go, other, 0);
                 break;
             case "enter":
-                Engine.Trigger("OnTriggerEnter2D", go, other);
+                act = () => Engine.Trigger("OnTriggerEnter2D", go, other);
                 break;
             case "exit":
-                Engine.Trigger("OnTriggerExit2D", go, other);
+                act = () => Engine.Trigger("OnTriggerExit2D", go, other);
                 break;
             default:
-                go.transform.position = new Vector3(float.Parse(w[2]), float.Parse(w[3]));
+                Vector3 at = new Vector3(float.Parse(w[2]), float.Parse(w[3]));
+                act = () => go.transform.position = at;
                 break;
         }
-        Step();
+        return () =>
+        {
+            act();
+            Step();
+        };
     }
 
     /// <summary>One frame, and one more when it loaded a scene, so that the scene has started.</summary>
@@ -136,37 +160,43 @@ public class Host
         }
     }
 
-    void Global(string[] w)
+    Action Global(string[] w)
     {
         switch (w[0])
         {
             case "frames":
-                Engine.Frames(int.Parse(w[1]));
-                break;
+                int count = int.Parse(w[1]);
+                return () => Engine.Frames(count);
             case "load":
                 int index = int.Parse(w[1]);
                 // A level at GameMode 0 never lets its fan's sound loop wait (Fan.Sound).
                 if (index >= 6 && index != 69 && PlayerPrefs.GetInt("GameMode") == 0)
                 {
                     Console.WriteLine("a level needs a GameMode: Continue, a trial or Endless sets one");
-                    return;
+                    return null;
                 }
-                SceneManager.LoadScene(index);
-                Step();
-                break;
-            case "key":
-                Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true), w[2] == "down");
-                Step();
-                break;
-            case "prefs":
-                foreach (string key in PlayerPrefs.Keys)
+                return () =>
                 {
-                    Console.WriteLine(key + " = " + PlayerPrefs.Show(key));
+                    SceneManager.LoadScene(index);
+                    Step();
+                };
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
+                bool down = w[2] == "down";
+                return () =>
+                {
+                    Input.SetKey(key, down);
+                    Step();
+                };
+            case "prefs":
+                foreach (string name in PlayerPrefs.Keys)
+                {
+                    Console.WriteLine(name + " = " + PlayerPrefs.Show(name));
                 }
-                break;
-            case "ads":
+                return null;
+            default:
                 Ads(w[1]);
-                break;
+                return null;
         }
     }
 
@@ -179,23 +209,8 @@ public class Host
         GoogleMobileAds.Api.MobileAds.rewarded = answer == "finished";
     }
 
-    static void Click(GameObject go, string[] w)
+    static void Click(GameObject go)
     {
-        if (w.Length > 2)
-        {
-            foreach (Component c in go.GetComponents<Component>())
-            {
-                MethodInfo m = c.GetType().GetMethod(w[2], BindingFlags.Instance | BindingFlags.Public);
-                if (m != null)
-                {
-                    ParameterInfo[] p = m.GetParameters();
-                    m.Invoke(c, p.Length == 0 ? null : new[] { Convert.ChangeType(w[3], p[0].ParameterType) });
-                    return;
-                }
-            }
-            Console.WriteLine(go.name + " has no method " + w[2]);
-            return;
-        }
         Button button = go.GetComponent<Button>();
         if (button == null || !button.enabled)
         {

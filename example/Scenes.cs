@@ -204,6 +204,8 @@ public static class Scenes
         }
         shop.icon = Sprites("icon", 6);
         Wire(shop);
+        // The spend line starts empty; ShopManager.ViewCollect fills it from 1$ on.
+        shop.Line.fillAmount = 0;
         OnClick(shop.btnCoin.gameObject, shop.ShowPanelCoin);
         OnClick(shop.btnItem.gameObject, shop.ShowPanelItem);
         OnClick(shop.btnHero.gameObject, shop.ShowPanelHero);

@@ -197,13 +197,15 @@ public class AdsManager : MonoBehaviour
                     }
                 }
                 break;
-            // A skipped or failed ad refuses a pending revival and grants no item or other reward.
+            // A skipped or failed ad refuses a pending revival, grants no item or other reward and
+            // leaves no trial pending.
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");
                 if (GamePlayControl.instance != null)
                 {
                     GamePlayControl.instance.NoRevival();
                 }
+                NoTrial();
                 break;
             case ShowResult.Failed:
                 Debug.LogError("The ad failed to be shown.");
@@ -211,6 +213,7 @@ public class AdsManager : MonoBehaviour
                 {
                     GamePlayControl.instance.NoRevival();
                 }
+                NoTrial();
                 break;
         }
     }
@@ -414,6 +417,7 @@ public class AdsManager : MonoBehaviour
             {
                 GamePlayControl.instance.NoRevival();
             }            
+            NoTrial();
         }
         // The shared video object has to be loaded again after each show.
         this.RequestRewardBasedVideo();
@@ -507,6 +511,24 @@ public class AdsManager : MonoBehaviour
             {
                 ShopManager.instance.LoadTryHero();
             }
+        }
+    }
+
+    /// <summary>
+    /// A video that ended without its reward leaves no trial pending: the shop's hero trial and
+    /// the adventure screen's world trials. A trial already playing is ended by its level.
+    /// </summary>
+    void NoTrial()
+    {
+        if (ShopManager.instance != null)
+        {
+            PlayerPrefs.SetInt("TrialHero", 0);
+            PlayerPrefs.Save();
+        }
+        if (SelectWorldControl.instance != null)
+        {
+            SelectWorldControl.instance.trialW2 = false;
+            SelectWorldControl.instance.trialW3 = false;
         }
     }
 

@@ -109,12 +109,12 @@ public class GamePlayControl : MonoBehaviour
             i = lost;
             ShowBar(i);
         }
-        // One revival is offered; the panel stays open until it is taken or declined.
+        // One revival is offered; the panel stays open until it is taken or declined, and only then
+        // is the revival spent (Revival, NoRevival), so a fall meanwhile waits for the answer.
         if (health <= 0 && !end && !status && !PanelRevival.activeSelf)
         {
             if (revival)
             {
-                revival = false;
                 PanelRevival.SetActive(true);
                 DisableControl();
             }
@@ -227,6 +227,7 @@ public class GamePlayControl : MonoBehaviour
     {
         if (PanelRevival.activeSelf)
         {
+            revival = false;
             PanelRevival.SetActive(false);
             StartCoroutine(Died());
         }
@@ -237,6 +238,7 @@ public class GamePlayControl : MonoBehaviour
     /// </summary>
     public void Revival()
     {
+        revival = false;
         PanelRevival.SetActive(false);
         health = 80;
         i = 0;

@@ -35,13 +35,20 @@ public class AcrossTests
     public void AnInterstitialShowsWhenLoadedElseLoadsAndReloadsAfterClosing()
     {
         using Game g = new Game();
-        g.Do("ads none", "click AdsManager RequestInterstitial", "frames 1", "click AdsManager ShowInterstitial", "frames 1");
+        g.Do("ads none");
+        AdsManager.instance.RequestInterstitial();
+        g.Do("frames 1");
+        AdsManager.instance.ShowInterstitial();
+        g.Do("frames 1");
         Assert.Contains("Interstitial is not ready yet", g.Out);
         Assert.Contains("HandleInterstitialFailedToLoad event received with message: No fill", g.Out);
-        g.Do("ads finished", "click AdsManager ShowInterstitial", "frames 1");
+        g.Do("ads finished");
+        AdsManager.instance.ShowInterstitial();
+        g.Do("frames 1");
         Assert.True(AdsManager.instance.IsFullBannerReady());
         g.Clear();
-        g.Do("click AdsManager ShowInterstitial", "frames 3");
+        AdsManager.instance.ShowInterstitial();
+        g.Do("frames 3");
         Assert.Matches("showing InterstitialAd[^$]*HandleInterstitialOpened[^$]*HandleInterstitialClosed[^$]*HandleInterstitialLoaded", g.Out);
         Assert.True(AdsManager.instance.IsFullBannerReady());
     }

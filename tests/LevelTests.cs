@@ -263,7 +263,7 @@ public class LevelTests
         g.Play(6);
         GamePlayControl c = GamePlayControl.instance;
         g.Do("enter Body2 bound1", "frames 1");
-        Assert.True(c.PanelRevival.activeSelf && !c.revival && !c.btnSwing.activeSelf);
+        Assert.True(c.PanelRevival.activeSelf && c.revival && !c.btnSwing.activeSelf);
         Assert.Equal(0, Game.Obj("LeftFoot").layer);
         Assert.False(StickmanBehavior.instance.leftFoot.enabled);
         g.Do("click WatchRevival", "frames 3");
@@ -292,6 +292,22 @@ public class LevelTests
         g.Do("click NoRevival", "frames 70");
         Assert.True(Game.Obj("PanelLose").activeSelf);
         Assert.Contains("sound: lost", g.Out);
+    }
+
+    [Fact]
+    public void AFallWhileTheRevivalIsOfferedWaitsForTheAnswer()
+    {
+        using Game g = new Game();
+        g.Play(6);
+        GamePlayControl c = GamePlayControl.instance;
+        for (int n = 0; n < 8; n++)
+        {
+            g.Do("touch Body2 wall 10");
+        }
+        g.Do("frames 1", "enter Body2 bound1", "frames 70");
+        Assert.True(c.PanelRevival.activeSelf && !Game.Obj("PanelLose").activeSelf);
+        g.Do("click WatchRevival", "frames 5");
+        Assert.True(c.health == 80 && !c.end && !c.revival && !Game.Obj("PanelLose").activeSelf);
     }
 
     [Fact]
@@ -337,6 +353,23 @@ public class LevelTests
         Assert.Equal(2, Count(g.Out, "scene 6: W1L1"));
         g.Do("click Pause", "click Home");
         Assert.Equal(1, g.Scene);
+    }
+
+    [Fact]
+    public void AVideoEndedWithoutItsRewardLeavesNoTrialPending()
+    {
+        using Game g = new Game();
+        PlayerPrefs.SetInt("HeroType", 3);
+        PlayerPrefs.SetInt("LevelPlaying", 3);
+        PlayerPrefs.SetInt("WorldPlaying", 1);
+        PlayerPrefs.SetInt("GameModePlaying", 1);
+        g.Do("click ShopClick", "click btnHero", "ads skipped", "click btnTryDemon", "frames 3", "ads finished", "click BackClick");
+        g.Do("click ContinueClick", "click BtnCloseClick", "enter Body2 coin1", "enter Body2 star", "enter Body2 Finish", "frames 200");
+        Assert.Equal(new[] { 103, 1, 3 }, new[] { Game.Pref("TotalCoin"), Game.Pref("StarW1L3"), Game.Pref("HeroType") });
+        g.Do("ads skipped");
+        UnityEngine.Advertisements.Advertisement.ready = false;
+        g.Do("click Home", "click LoadAdventure", "click TryW3", "frames 5", "ads finished", "click TryW2", "frames 5");
+        Assert.Equal(new[] { 37, 1, 0 }, new[] { g.Scene, Game.Pref("TrialW2"), Game.Pref("TrialW3") });
     }
 
     [Fact]

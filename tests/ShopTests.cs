@@ -119,8 +119,9 @@ public class ShopTests
     public void StorePacksAreAnsweredUnpaidAndOnlyAPurchaseThatGoesThroughPays()
     {
         using Game g = Shop(100);
+        Assert.Equal(0, Game.Get<Image>("Line").fillAmount);
         Assert.All(new[] { "id200coin", "id300coin", "id500coin", "id1000coin", "id5000coin", "idbatman" }, id => Assert.NotNull(UnityPurchasing.products.WithID(id)));
-        g.Do("click btnBuy200Coin", "frames 1", "click btnHero", "click btnBuyBatman", "frames 1");
+        g.Do("click btnBuy200Coin", "frames 1", "click btnHero", "click btnBuyBatman", "frames 1", "click ShopManager BuyBatMan", "click ShopManager ClickCollect5");
         Assert.Contains("store: purchase of id200coin sent", g.Out);
         Assert.Contains("OnPurchaseFailed: FAIL. Product: 'idbatman', PurchaseFailureReason: PaymentDeclined", g.Out);
         Assert.Equal(new[] { 100, 0, 0 }, new[] { Game.Pref("TotalCoin"), Game.Pref("ReMoveAds"), Game.Pref("Hero2") });
