@@ -203,10 +203,10 @@ public class Host
     /// <summary>What the ad stand-ins answer from now on.</summary>
     public static void Ads(string answer)
     {
-        Advertisement.ready = answer != "none";
+        Advertisement.ready = answer != "none" && answer != "admob";
         Advertisement.answer = answer == "skipped" ? ShowResult.Skipped : answer == "failed" ? ShowResult.Failed : ShowResult.Finished;
         GoogleMobileAds.Api.MobileAds.loadsFail = answer == "none";
-        GoogleMobileAds.Api.MobileAds.rewarded = answer == "finished";
+        GoogleMobileAds.Api.MobileAds.rewarded = answer == "finished" || answer == "admob";
     }
 
     static void Click(GameObject go)

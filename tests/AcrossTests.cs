@@ -10,7 +10,7 @@ public class AcrossTests
     public void VideosGrantFromEitherNetworkAndASkippedOneRefusesTheRevival()
     {
         using Game g = new Game();
-        Advertisement.ready = false;
+        g.Do("ads admob");
         g.Play(6);
         g.Do("enter Body2 bound1", "frames 1", "click WatchRevival", "frames 5");
         Assert.Contains("AdMob: showing RewardBasedVideoAd", g.Out);
