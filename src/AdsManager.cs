@@ -36,6 +36,7 @@ public class AdsManager : MonoBehaviour
         else if (instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
         reward = false;
 

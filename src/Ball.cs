@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// While touching layer 9, the ball has a larger collider and the assigned material; both are
-/// restored 0.3 s after it leaves.
+/// restored 0.3 s after it leaves the last layer-9 part, unless it touches one again by then.
 /// </summary>
 public class Ball : MonoBehaviour
 {
@@ -12,10 +12,12 @@ public class Ball : MonoBehaviour
     public PhysicsMaterial2D ball;
     GameObject obj;
     bool cham = true;
+    int touching;
     private void OnCollisionEnter2D(Collision2D collision)
     {
         if (collision.gameObject.layer == 9)
         {
+            touching++;
             if (cham)
             {
                 SoundManager.instance.PlayBall();
@@ -34,6 +36,10 @@ public class Ball : MonoBehaviour
     IEnumerator Exit()
     {
         yield return new WaitForSeconds(0.3f);
+        if (touching > 0)
+        {
+            yield break;
+        }
         truc.GetComponent<Animator>().SetBool("cham", false);
         this.gameObject.GetComponent<CircleCollider2D>().radius = Mathf.Lerp(1f, 0.61f, 1.5f);
         this.gameObject.GetComponent<Rigidbody2D>().sharedMaterial = null;
@@ -46,6 +52,7 @@ public class Ball : MonoBehaviour
             // nothing.
             if(this.gameObject == obj)
             {
+                touching--;
                 StartCoroutine(Exit());
 
             }

@@ -32,9 +32,10 @@ public class SpinWheel : MonoBehaviour
         instance = this;
 
         spinning = false;
-        // Integer division happens before the float assignment: 10 prizes give 36, but 7 give 51
-        // rather than 51.43. An empty list throws here.
-        anglePerItem = 360 / prize.Count;
+        // Index 0 of prize is never drawn, so 11 entries make 10 slots of 36 degrees. Integer
+        // division happens before the float assignment: 7 slots give 51 rather than 51.43. A list
+        // of one entry throws here.
+        anglePerItem = 360 / (prize.Count - 1);
         // The spin loop advances by Time.deltaTime, so a timeScale left at 0 by another screen
         // would keep the wheel from ever moving.
         Time.timeScale = 1;
@@ -42,13 +43,18 @@ public class SpinWheel : MonoBehaviour
 
     private void Update()
     {
-        // Same draw as Spin, but the coin total is not reduced and the result panel is not hidden.
+        // Same draw and cost as Spin, but the result panel is not hidden.
         if (Input.GetKeyDown(KeyCode.Space) && !spinning && CheckCoin() == true)
         {
             if (SoundManager.instance != null)
             {
                 SoundManager.instance.PlayClick();
             }
+
+            int newTotalCoin = PlayerPrefs.GetInt("TotalCoin");
+            newTotalCoin -= 200;
+            PlayerPrefs.SetInt("TotalCoin", newTotalCoin);
+            PlayerPrefs.Save();
 
             randomTime = Random.Range(4, 5);
 
@@ -193,14 +199,14 @@ public class SpinWheel : MonoBehaviour
             SoundManager.instance.PlayClick();
         }
 
-        // The cooldown is stamped before the spinning check, so a press while the wheel turns
-        // restarts the five minutes without a spin. No coins are checked or taken.
-        string currentTime = System.DateTime.Now.ToString();
-        PlayerPrefs.SetString("SpinStartTime", currentTime);
-        PlayerPrefs.Save();
-
+        // The cooldown is stamped only when the spin starts, so a press while the wheel turns
+        // leaves the free spin to be had. No coins are checked or taken.
         if (!spinning)
         {
+            string currentTime = System.DateTime.Now.ToString();
+            PlayerPrefs.SetString("SpinStartTime", currentTime);
+            PlayerPrefs.Save();
+
             randomTime = Random.Range(4, 5);
 
             int randomprize = Random.Range(1, 101);

@@ -29,6 +29,8 @@ public class AcrossTests
         Assert.Equal("", PlayerPrefs.GetString("SpinStartTime"));
         g.Do("ads finished", "click btnFreeSpin", "frames 5");
         Assert.NotEqual("", PlayerPrefs.GetString("SpinStartTime"));
+        g.Do("ads admob", "load 0", "frames 200", "click ShopClick", "click btnHero", "click btnTryDemon", "frames 3");
+        Assert.Equal(new[] { 1, 0 }, new[] { Game.Pref("HeroType"), Game.Pref("HeroTypeNow") });
     }
 
     [Fact]

@@ -28,12 +28,15 @@ public class SpinTests
         Assert.Equal(300, Game.Pref("TotalCoin"));
         g.Do("frames 500");
         SpinWheel wheel = Game.Get<SpinWheel>("SpinWheel");
-        Assert.InRange((wheel.itemNumber * 32 - wheel.transform.eulerAngles.z + 360) % 360, 0, 20);
+        Assert.InRange((wheel.itemNumber * 36 - wheel.transform.eulerAngles.z + 360) % 360, 0, 20);
         Assert.True(wheel.itemNumber == 8 || (Game.Obj("PanelEffect").activeSelf && Paid() > before - 200));
         PlayerPrefs.SetInt("TotalCoin", 199);
         g.Do("click BackToSpin", "click Spin", "frames 500");
         Assert.Equal(199, Game.Pref("TotalCoin"));
         Assert.False(Game.Obj("PanelEffect").activeSelf);
+        PlayerPrefs.SetInt("TotalCoin", 200);
+        g.Do("key SPACE down", "frames 1");
+        Assert.Equal(0, Game.Pref("TotalCoin"));
     }
 
     [Fact]
