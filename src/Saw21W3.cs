@@ -1,8 +1,8 @@
 using UnityEngine;
 public class Saw21W3 : MonoBehaviour
 {
-    Vector3 temp;
-    Vector3 temp1;
+    Vector3 startPosition;
+    Vector3 endPosition;
     public bool moveUp;
     public bool moveDown;
 
@@ -10,15 +10,15 @@ public class Saw21W3 : MonoBehaviour
     {
         moveUp = true;
         moveDown = false;
-        this.temp = this.temp1 = this.transform.position;
+        this.startPosition = this.endPosition = this.transform.position;
         // Moves between the start y and 3 units below it at 2 units per second. It starts at the
         // top, so the first frame only flips the flags and movement begins downward.
-        this.temp1.y -= 3f;
+        this.endPosition.y -= 3f;
     }
 
     void Update()
     {
-        if (this.gameObject.transform.position.y < this.temp.y && moveUp == true)
+        if (this.gameObject.transform.position.y < this.startPosition.y && moveUp == true)
         {
             this.transform.Translate(Vector3.up * 2 * Time.deltaTime);
         }
@@ -27,7 +27,7 @@ public class Saw21W3 : MonoBehaviour
             moveUp = false;
             moveDown = true;
         }
-        if (this.gameObject.transform.position.y > this.temp1.y && moveDown == true)
+        if (this.gameObject.transform.position.y > this.endPosition.y && moveDown == true)
         {
             this.transform.Translate(Vector3.down * 2 * Time.deltaTime);
         }
