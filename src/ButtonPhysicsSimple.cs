@@ -16,7 +16,7 @@ public class ButtonPhysicsSimple : MonoBehaviour, IPointerDownHandler,IPointerUp
     public Image hideButton;
     public Image showButton;
 
-    private Vector3 temp;
+    private Vector3 restScale;
 
     // Start is called before the first frame update
     public void Start()
@@ -24,7 +24,7 @@ public class ButtonPhysicsSimple : MonoBehaviour, IPointerDownHandler,IPointerUp
         // Overrides any serialized duration, so the ramp always takes 0.65 s.
         duration = 0.65f;
         hideButton.gameObject.SetActive(false);
-        temp = hideButton.transform.localScale;
+        restScale = hideButton.transform.localScale;
     }
 
     public void OnPointerDown(PointerEventData eventData)
@@ -36,7 +36,7 @@ public class ButtonPhysicsSimple : MonoBehaviour, IPointerDownHandler,IPointerUp
         // frame rate. At 60 fps that is 0.0167 / 0.65 ≈ 0.026 per frame, reaching 1 after about 39
         // frames.
         valuePerDelta = Time.unscaledDeltaTime / duration;
-        hideButton.transform.localScale = new Vector3(temp.x * 0.85f, temp.y * 0.85f, temp.z);
+        hideButton.transform.localScale = new Vector3(restScale.x * 0.85f, restScale.y * 0.85f, restScale.z);
         showButton.gameObject.SetActive(false);
     }
 
@@ -46,7 +46,7 @@ public class ButtonPhysicsSimple : MonoBehaviour, IPointerDownHandler,IPointerUp
         ProInput.pHorizontal = localValue;
         press = false;
         hideButton.gameObject.SetActive(false);
-        hideButton.transform.localScale = temp;
+        hideButton.transform.localScale = restScale;
         showButton.gameObject.SetActive(true);
     }
 

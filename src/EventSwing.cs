@@ -9,7 +9,7 @@ public class EventSwing : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public Image hideButton;
     private Button BTSwing;
-    Vector3 temp;
+    Vector3 restScale;
     public void Awake()
     {
         instance = this;
@@ -20,7 +20,7 @@ public class EventSwing : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         hideButton.gameObject.SetActive(false);
         // The rest scale is captured once here. Release always restores it, overwriting any later
         // change to the scale.
-        temp = gameObject.transform.localScale;
+        restScale = gameObject.transform.localScale;
     }
 
     // Update is called once per frame
@@ -32,13 +32,13 @@ public class EventSwing : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         {
             this.PostEvent(EventID.BtSwingEnter, gameObject);
             hideButton.gameObject.SetActive(true);
-            gameObject.transform.localScale = new Vector3(temp.x * 0.9f, temp.y * 0.9f, temp.z);
+            gameObject.transform.localScale = new Vector3(restScale.x * 0.9f, restScale.y * 0.9f, restScale.z);
         }
         if (Input.GetKeyUp(KeyCode.Space) || Input.GetButtonUp("Jump"))
         {
             this.PostEvent(EventID.BtSwingExit, gameObject);
             hideButton.gameObject.SetActive(false);
-            gameObject.transform.localScale = temp;
+            gameObject.transform.localScale = restScale;
         }
     }
 
@@ -46,12 +46,12 @@ public class EventSwing : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         this.PostEvent(EventID.BtSwingEnter, gameObject);
         hideButton.gameObject.SetActive(true);
-        gameObject.transform.localScale = new Vector3(temp.x * 0.9f, temp.y * 0.9f, temp.z);
+        gameObject.transform.localScale = new Vector3(restScale.x * 0.9f, restScale.y * 0.9f, restScale.z);
     }
     public void OnPointerUp(PointerEventData eventData)
     {
         this.PostEvent(EventID.BtSwingExit, gameObject);
         hideButton.gameObject.SetActive(false);
-        gameObject.transform.localScale = temp;
+        gameObject.transform.localScale = restScale;
     }
 }
