@@ -24,7 +24,6 @@ public class CollisionStickman : MonoBehaviour
     public GameObject MagnetCoin;
     public bool armor;
     public bool shark;
-    private Vector3 temp;
     private void Start()
     {
         shark = false;
@@ -258,10 +257,9 @@ public class CollisionStickman : MonoBehaviour
     {
         if (collision.gameObject.tag == ("Flame") && GetComponent<CollisionStickman>().enabled)
         {
-            Vector3 temp = new Vector3();
-            temp = Flame.instance.Hit.transform.position;
-            temp.y = 6.67f;
-            Flame.instance.Hit.transform.position = temp;
+            Vector3 hitPosition = Flame.instance.Hit.transform.position;
+            hitPosition.y = 6.67f;
+            Flame.instance.Hit.transform.position = hitPosition;
         }
     }
 
@@ -274,12 +272,11 @@ public class CollisionStickman : MonoBehaviour
             {
                 if (!armor)
                 {
-                    Vector3 temp = new Vector3();
-                    temp = Flame.instance.Hit.transform.position;
+                    Vector3 hitPosition = Flame.instance.Hit.transform.position;
                     // While this part is inside the flame, Hit sits 0.2 above it. Leaving the
                     // trigger parks Hit at y 6.67.
-                    temp.y = gameObject.transform.position.y + 0.2f;
-                    Flame.instance.Hit.transform.position = temp;
+                    hitPosition.y = gameObject.transform.position.y + 0.2f;
+                    Flame.instance.Hit.transform.position = hitPosition;
                     GamePlayControl.instance.health--;
                 }
             }
@@ -379,7 +376,6 @@ public class CollisionStickman : MonoBehaviour
                             score += 100;
                             break;
                         default:
-                            score = score;
                             break;
                     }
 
