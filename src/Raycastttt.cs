@@ -38,9 +38,9 @@ public class Raycastttt : MonoBehaviour
         handRightHinge = connect2.transform.parent.GetComponent<HingeJoint2D>();
         // Aim directions are measured once here; later moves of tf2, tf3 or tf4 do not change
         // them.
-        direction1 = tf2.transform.position - tf1.transform.position;
-        direction2 = tf3.transform.position - tf1.transform.position;
-        direction3 = tf4.transform.position - tf1.transform.position;       
+        direction1 = tf2.position - tf1.position;
+        direction2 = tf3.position - tf1.position;
+        direction3 = tf4.position - tf1.position;       
         i = 0;
         this.RegisterListener(EventID.BtSwingEnter, ButtonSwingEnter);
         this.RegisterListener(EventID.BtSwingExit, ButtonSwingExit);
@@ -71,7 +71,7 @@ public class Raycastttt : MonoBehaviour
         // Only colliders on the "Wall" layer, within 1000 units, can be hit.
         RaycastHit2D hit = Physics2D.Raycast(tf1.position, direction.normalized, 1000, 1 << LayerMask.NameToLayer("Wall"));
         // A miss returns a zero point, so a hit exactly at the origin is also treated as a miss.
-        if (hit.point != new Vector2(0, 0))
+        if (hit.point != Vector2.zero)
         {
             target = hit.point;
             walldis.anchor = wall.transform.InverseTransformPoint(target);
@@ -103,27 +103,27 @@ public class Raycastttt : MonoBehaviour
                 leftHinge.useLimits = false;
                 rightHinge.useLimits = true;
                 // JointAngleLimits2D is a struct, so it is copied, edited and assigned back.
-                JointAngleLimits2D a = handLeftHinge.limits;
-                a.min = 0;
-                a.max = 0;
-                handLeftHinge.limits = a;
-                JointAngleLimits2D b2 = handRightHinge.limits;
-                b2.min = -30;
-                b2.max = 0;
-                handRightHinge.limits = b2;
+                JointAngleLimits2D leftLimits = handLeftHinge.limits;
+                leftLimits.min = 0;
+                leftLimits.max = 0;
+                handLeftHinge.limits = leftLimits;
+                JointAngleLimits2D rightLimits = handRightHinge.limits;
+                rightLimits.min = -30;
+                rightLimits.max = 0;
+                handRightHinge.limits = rightLimits;
             }
             else
             {
                 rightHinge.useLimits = false;
                 leftHinge.useLimits = true;
-                JointAngleLimits2D a = handLeftHinge.limits;
-                a.min = -30;
-                a.max = 0;
-                handLeftHinge.limits = a;
-                JointAngleLimits2D b1 = handRightHinge.limits;
-                b1.min = 0;
-                b1.max = 0;
-                handRightHinge.limits = b1;
+                JointAngleLimits2D leftLimits = handLeftHinge.limits;
+                leftLimits.min = -30;
+                leftLimits.max = 0;
+                handLeftHinge.limits = leftLimits;
+                JointAngleLimits2D rightLimits = handRightHinge.limits;
+                rightLimits.min = 0;
+                rightLimits.max = 0;
+                handRightHinge.limits = rightLimits;
             }
             BanRaycast();
             SoundManager.instance.PlayKeoday();
@@ -133,14 +133,14 @@ public class Raycastttt : MonoBehaviour
             ban = false;
             leftHinge.useLimits = true;
             rightHinge.useLimits = true;
-            JointAngleLimits2D c1 = handLeftHinge.limits;
-            c1.min = -30;
-            c1.max = 0;
-            handLeftHinge.limits = c1;
-            JointAngleLimits2D d = handRightHinge.limits;
-            d.min = -30;
-            d.max = 0;
-            handRightHinge.limits = d;
+            JointAngleLimits2D leftLimits = handLeftHinge.limits;
+            leftLimits.min = -30;
+            leftLimits.max = 0;
+            handLeftHinge.limits = leftLimits;
+            JointAngleLimits2D rightLimits = handRightHinge.limits;
+            rightLimits.min = -30;
+            rightLimits.max = 0;
+            handRightHinge.limits = rightLimits;
             // On release the rope moves to the other hand, but only if that hand's hinges are
             // still enabled. After a miss, change is false and the same hand is kept.
             if (change)
