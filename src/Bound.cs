@@ -23,10 +23,10 @@ public class Bound : MonoBehaviour
         {
             // Needs at least two Bound objects in the scene; both of the first two found get bound
             // set.
-            Bound[] bound2 = FindObjectsOfType<Bound>();
+            Bound[] bounds = FindObjectsOfType<Bound>();
 
-            bound2[0].bound = true;
-            bound2[1].bound = true;
+            bounds[0].bound = true;
+            bounds[1].bound = true;
 
             // This branch leaves died false, so a later layer-9 entry can still reach the else
             // branch and start Died.
