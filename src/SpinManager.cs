@@ -41,9 +41,9 @@ public class SpinManager : MonoBehaviour
             {
                 // Splits the remaining seconds into minutes and seconds: 75.4 s elapsed leaves
                 // 224.6 s, giving 3 and 44, shown as "03:44".
-                int dem1 = (int)((300 - dateDif.TotalSeconds) / 60);
-                int dem2 = (int)((300 - dateDif.TotalSeconds) - (dem1 * 60));
-                txtTime.text = string.Format("{0:00}", dem1) + ":" + string.Format("{0:00}", dem2);
+                int minutes = (int)((300 - dateDif.TotalSeconds) / 60);
+                int seconds = (int)((300 - dateDif.TotalSeconds) - (minutes * 60));
+                txtTime.text = string.Format("{0:00}", minutes) + ":" + string.Format("{0:00}", seconds);
                 // Disabling the Button component blocks clicks, while the disableFreeSpin object
                 // is shown over it.
                 btnFreeSpin.GetComponent<Button>().enabled = false;
