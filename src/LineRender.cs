@@ -99,7 +99,7 @@ public class LineRender : MonoBehaviour
             var x = Mathf.Lerp(0, dist, counter);
             pointA = origin.position;
             Vector3 pointAlongLine = x * Vector3.Normalize(pointB - pointA) + pointA;
-            line.SetPosition(1, pointAlongLine); ;
+            line.SetPosition(1, pointAlongLine);
             if (Raycastttt.instance.change == true)
             {
                 change = true;
