@@ -3,9 +3,9 @@ using UnityEngine;
 public class MagnetCoin : MonoBehaviour
 {
 
-    GameObject GO;
-    GameObject GO1;
-    GameObject GO2;
+    GameObject coin1;
+    GameObject coin2;
+    GameObject coin3;
     /// <summary>
     /// Holds up to three coins, filled in order. Further coins are ignored while all slots are
     /// full.
@@ -14,35 +14,35 @@ public class MagnetCoin : MonoBehaviour
     {
         if (collision.gameObject.tag == "coin")
         {
-            if (GO == null)
+            if (coin1 == null)
             {
-                GO = collision.gameObject;
+                coin1 = collision.gameObject;
             }
-            else if (GO1 == null)
+            else if (coin2 == null)
             {
-                GO1 = collision.gameObject;
+                coin2 = collision.gameObject;
             }
-            else if (GO2 == null)
+            else if (coin3 == null)
             {
-                GO2 = collision.gameObject;
+                coin3 = collision.gameObject;
             }
         }
     }
     private void Update()
     {
-        if (GO != null)
+        if (coin1 != null)
         {
             // Closes 7 × deltaTime of the gap per frame, about 12% at 60 fps. A destroyed coin
             // reads as null, which frees its slot.
-            GO.transform.position = Vector3.Lerp(GO.transform.position, transform.position, 7.0F * Time.deltaTime);
+            coin1.transform.position = Vector3.Lerp(coin1.transform.position, transform.position, 7.0F * Time.deltaTime);
         }
-        if (GO1 != null)
+        if (coin2 != null)
         {
-            GO1.transform.position = Vector3.Lerp(GO1.transform.position, transform.position, 7.0F * Time.deltaTime);
+            coin2.transform.position = Vector3.Lerp(coin2.transform.position, transform.position, 7.0F * Time.deltaTime);
         }
-        if (GO2 != null)
+        if (coin3 != null)
         {
-            GO2.transform.position = Vector3.Lerp(GO2.transform.position, transform.position, 7.0F * Time.deltaTime);
+            coin3.transform.position = Vector3.Lerp(coin3.transform.position, transform.position, 7.0F * Time.deltaTime);
         }
     }
 }
