@@ -8,7 +8,7 @@ public class EventRestart : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     public static EventRestart instance;
 
     public Image hideButton;
-    private Button BTSwing;
+    private Button BTRestart;
     public void Awake()
     {
         instance = this;
