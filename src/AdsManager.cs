@@ -113,8 +113,8 @@ public class AdsManager : MonoBehaviour
                 {
                     // GetInt yields 0 for a missing key, so the first grant stores 1. This needs
                     // GamePlayControl.instance whenever a PanelGetItem flag is set.
-                    int a = PlayerPrefs.GetInt("MagnetNum");
-                    PlayerPrefs.SetInt("MagnetNum", a + 1);
+                    int magnetNum = PlayerPrefs.GetInt("MagnetNum");
+                    PlayerPrefs.SetInt("MagnetNum", magnetNum + 1);
                     PlayerPrefs.Save();
                     PanelGetItem.instance.btnMagnet1.SetActive(false);
                     PanelGetItem.instance.txt1.SetActive(true);
@@ -124,8 +124,8 @@ public class AdsManager : MonoBehaviour
 
                 if (PanelGetItem.instance != null && PanelGetItem.instance.GetArmor)
                 {
-                    int a = PlayerPrefs.GetInt("ArmorNum");
-                    PlayerPrefs.SetInt("ArmorNum", a + 1);
+                    int armorNum = PlayerPrefs.GetInt("ArmorNum");
+                    PlayerPrefs.SetInt("ArmorNum", armorNum + 1);
                     PlayerPrefs.Save();
                     PanelGetItem.instance.btnAmror1.SetActive(false);
                     PanelGetItem.instance.txt2.SetActive(true);
@@ -135,8 +135,8 @@ public class AdsManager : MonoBehaviour
 
                 if (PanelGetItem.instance != null && PanelGetItem.instance.GetHealth)
                 {
-                    int a = PlayerPrefs.GetInt("HealthNum");
-                    PlayerPrefs.SetInt("HealthNum", a + 1);
+                    int healthNum = PlayerPrefs.GetInt("HealthNum");
+                    PlayerPrefs.SetInt("HealthNum", healthNum + 1);
                     PlayerPrefs.Save();
                     PanelGetItem.instance.btnHealth1.SetActive(false);
                     PanelGetItem.instance.txt3.SetActive(true);
@@ -431,8 +431,8 @@ public class AdsManager : MonoBehaviour
         reward = true;
         if (PanelGetItem.instance != null && PanelGetItem.instance.GetMagnet)
         {
-            int a = PlayerPrefs.GetInt("MagnetNum");
-            PlayerPrefs.SetInt("MagnetNum", a + 1);
+            int magnetNum = PlayerPrefs.GetInt("MagnetNum");
+            PlayerPrefs.SetInt("MagnetNum", magnetNum + 1);
             PlayerPrefs.Save();
             PanelGetItem.instance.btnMagnet1.SetActive(false);
             PanelGetItem.instance.txt1.SetActive(true);
@@ -442,8 +442,8 @@ public class AdsManager : MonoBehaviour
 
         if (PanelGetItem.instance != null && PanelGetItem.instance.GetArmor)
         {
-            int a = PlayerPrefs.GetInt("ArmorNum");
-            PlayerPrefs.SetInt("ArmorNum", a + 1);
+            int armorNum = PlayerPrefs.GetInt("ArmorNum");
+            PlayerPrefs.SetInt("ArmorNum", armorNum + 1);
             PlayerPrefs.Save();
             PanelGetItem.instance.btnAmror1.SetActive(false);
             PanelGetItem.instance.txt2.SetActive(true);
@@ -453,8 +453,8 @@ public class AdsManager : MonoBehaviour
 
         if (PanelGetItem.instance != null && PanelGetItem.instance.GetHealth)
         {
-            int a = PlayerPrefs.GetInt("HealthNum");
-            PlayerPrefs.SetInt("HealthNum", a + 1);
+            int healthNum = PlayerPrefs.GetInt("HealthNum");
+            PlayerPrefs.SetInt("HealthNum", healthNum + 1);
             PlayerPrefs.Save();
             PanelGetItem.instance.btnHealth1.SetActive(false);
             PanelGetItem.instance.txt3.SetActive(true);
