@@ -36,18 +36,18 @@ public class BGMusic : MonoBehaviour
 
     public void PlayBGMusic()
     {
-        // The integer Range excludes its upper bound, so a is 1, 2 or 3 and clip1 to clip3 each
-        // have a one-in-three chance.
-        int a = Random.Range(1, 4);
-        if (a == 1)
+        // The integer Range excludes its upper bound, so track is 1, 2 or 3 and clip1 to clip3
+        // each have a one-in-three chance.
+        int track = Random.Range(1, 4);
+        if (track == 1)
         {
             audioSrc.clip = clip1;
         }
-        if (a == 2)
+        if (track == 2)
         {
             audioSrc.clip = clip2;
         }
-        if (a == 3)
+        if (track == 3)
         {
             audioSrc.clip = clip3;
         }
