@@ -481,10 +481,10 @@ public class CollisionStickman : MonoBehaviour
     /// <summary>
     /// At timeScale 0.3 the 0.5 s wait lasts about 1.67 real seconds before the end panel shows.
     /// </summary>
-    IEnumerator End(bool sta)
+    IEnumerator End(bool win)
     {
         yield return new WaitForSeconds(.5f);
-        GamePlayControl.instance.ShowPanelEndGame(sta);
+        GamePlayControl.instance.ShowPanelEndGame(win);
         yield return new WaitForSeconds(1f);
         GamePlayControl.instance.cam.GetComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>().enabled = false;
     }

@@ -150,15 +150,15 @@ public class GamePlayControl : MonoBehaviour
     }
 
     /// <summary>
-    /// sta: a star was taken. Coins and stars are kept only on a win outside a trial, and the trial
+    /// win: a star was taken. Coins and stars are kept only on a win outside a trial, and the trial
     /// ends here.
     /// </summary>
-    public void ShowPanelEndGame(bool sta)
+    public void ShowPanelEndGame(bool win)
     {
         end = true;
         DisableControl();
         BGMusic.instance.StopBGMusic();
-        if (sta)
+        if (win)
         {
             PanelWin.SetActive(true);
             SoundManager.instance.PlayWin();
